@@ -398,6 +398,7 @@ namespace QuateBex
             // caller.
             SendMsg = Msg + Convert.ToString(Convert.ToChar(13));
 
+            TransmitString = Msg;
             serialPort1.Write(SendMsg);
 
         }

@@ -105,21 +105,21 @@ namespace QuateBex
             // releases it without forcing an immediate layout pass.
             MainPanel.SuspendLayout();
 
-            TemplateNames = new Label[(int)SingleOrderHeaderCellIDV1100.MaxNumberCells];
-            TemplateColumnData = new TextBox[(int)SingleOrderHeaderCellIDV1100.MaxNumberCells];
-            TemplateRowData = new TextBox[(int)SingleOrderHeaderCellIDV1100.MaxNumberCells];
+            TemplateNames = new Label[(int)SingleOrderHeaderCellIDV1100.MaxItems];
+            TemplateColumnData = new TextBox[(int)SingleOrderHeaderCellIDV1100.MaxItems];
+            TemplateRowData = new TextBox[(int)SingleOrderHeaderCellIDV1100.MaxItems];
 
             // Get the template from storage
             HeaderTemplate = new SingleOrderHeaderTemplate(ref PParams,TemplateIndex);
 
-            // Controls are created for every cell from OrderID up to MaxNumberCells.
+            // Controls are created for every cell from OrderID up to MaxItems.
             // SetCustomerGroup and VerifyTemplateEntries index these arrays by cell id, and
             // VerifyTemplateEntries reads the text of every one of them.
-            for (SingleOrderHeaderCellIDV1100 Cell=SingleOrderHeaderCellIDV1100.OrderID;Cell< SingleOrderHeaderCellIDV1100.MaxNumberCells;Cell++)
+            for (SingleOrderHeaderCellIDV1100 CellID=SingleOrderHeaderCellIDV1100.OrderID;CellID< SingleOrderHeaderCellIDV1100.MaxItems;CellID++)
             {
-                TemplateNames[(int)Cell] = new Label();
-                TemplateColumnData[(int)Cell] = new TextBox();
-                TemplateRowData[(int)Cell] = new TextBox();
+                TemplateNames[(int)CellID] = new Label();
+                TemplateColumnData[(int)CellID] = new TextBox();
+                TemplateRowData[(int)CellID] = new TextBox();
             }
             // Kept so VerifyTemplateEntries can read and save this template later.
             LocalParams = PParams;
@@ -309,7 +309,7 @@ namespace QuateBex
 
              LocalParams.GetSOTemplateData(LocalTemplateIndex, out TemplateData);
 
-            for (SingleOrderHeaderCellIDV1100 Cell = SingleOrderHeaderCellIDV1100.OrderID; Cell < SingleOrderHeaderCellIDV1100.MaxNumberCells; Cell++)
+            for (SingleOrderHeaderCellIDV1100 Cell = SingleOrderHeaderCellIDV1100.OrderID; Cell < SingleOrderHeaderCellIDV1100.MaxItems; Cell++)
             {
                 // Get the specific cell template;
                 HeaderTemplate.GetHeaderCellTemplate(Cell,out ProcessingField);

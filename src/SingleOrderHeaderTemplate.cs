@@ -13,8 +13,8 @@ namespace QuateBex
 		private const string TemplateRegistryKeyStr = "Single Order Header";
 		TemplateCell[] HeaderTemplateItems;
 
-		private const string OutOfBoundsColumnErrorMsg = "Template defines a column that is outside the column range of the CSV file";
-		private const string BlankOrderIDErrorMsg = "The Order ID template is defined but the CSV file data cell is empty";
+		internal const string OutOfBoundsColumnErrorMsg = "Template defines a column that is outside the column range of the CSV file";
+		internal const string BlankOrderIDErrorMsg = "The Order ID template is defined but the CSV file data cell is empty";
 
 		public bool GetHeaderCellTemplate(SingleOrderHeaderCellIDV1100 Index, out TemplateCell HeaderCellTemplate)
 		{
@@ -122,7 +122,7 @@ namespace QuateBex
 
 		// Take the line as a whole and extract fields into columns
 		//
-		private bool ParseLineToColumns(string InputStr, out string[] ColumnStrings)
+		internal bool ParseLineToColumns(string InputStr, out string[] ColumnStrings)
 		{
 			bool NonEmptyLine;
 
@@ -238,7 +238,7 @@ namespace QuateBex
 
 		// Update an order from passed in data
 		//
-		private void UpdateOrderData(ref Order CurOrder, ref ParamStruct Data,SingleOrderHeaderCellIDV1100 ID)
+		internal void UpdateOrderData(ref Order CurOrder, ref ParamStruct Data,SingleOrderHeaderCellIDV1100 ID)
 		{
 			CustomerInfo CurCust;
 			CustomerInfo ShipCust;
