@@ -66,6 +66,7 @@ namespace QuateBex
                         }
                         catch (Exception e)
                         {
+                            if (CSVFileStreamIn != null) CSVFileStreamIn.Close();
                             ErrorLog.Add(e.Message);
                             return CSVReaderResultCodes.FileOpenError;
                         }

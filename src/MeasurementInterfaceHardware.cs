@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO.Ports;
 using System.Runtime;
 using System.IO;
+using System.Globalization;
 
 namespace QuateBex
 {
@@ -129,11 +130,11 @@ namespace QuateBex
         }
         public bool SetPortComName(string Name)
         {
-            if (Name != null)
+            if (!string.IsNullOrEmpty(Name))
             {
                 // SerialPort does not allow PortName to change while the port is open, hence the
-                // close first. The port stays closed until OpenPort is called. Returns false only
-                // for a null name.
+                // close first. The port stays closed until OpenPort is called. Returns false for a
+                // null or empty name.
                 if (serialPort1.IsOpen) serialPort1.Close();
                 serialPort1.PortName = Name;
                 PortName = Name;
@@ -248,7 +249,7 @@ namespace QuateBex
                                 // **************
                                 if (s[2] == "1")
                                 {
-                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(s[0]));
+                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                     WidthUpdate();
                                 }
                                 // NumberOfAxes decides which channels are accepted. With 2,
@@ -258,7 +259,7 @@ namespace QuateBex
                                 {
                                     if (s[2] == "2")
                                     {
-                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(s[0]));
+                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                         HeightUpdate();
                                     }
                                 }
@@ -271,12 +272,12 @@ namespace QuateBex
                                     {
                                         if (UseZAxis)
                                         {
-                                            Axes[(int)AxisNames.ZAxis].SetRawPosition((double)Convert.ToDouble(s[0]));
+                                            Axes[(int)AxisNames.ZAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             DepthUpdate();
                                         }
                                         else if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0]));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
@@ -287,7 +288,7 @@ namespace QuateBex
                                     {
                                         if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0]));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
@@ -319,7 +320,7 @@ namespace QuateBex
                                 // unchanged and no event is raised.
                                 if (WidthFloat == ".")
                                 {
-                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(WidthString));
+                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(WidthString, CultureInfo.InvariantCulture));
                                     WidthUpdate();
                                 }
                                 if (SystemNumAxes >= 2)
@@ -329,7 +330,7 @@ namespace QuateBex
                                     string HeightFloat = HeightString.Substring(5, 1);
                                     if (HeightFloat == ".")
                                     {
-                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(HeightString));
+                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(HeightString, CultureInfo.InvariantCulture));
                                         HeightUpdate();
                                     }
                                 }

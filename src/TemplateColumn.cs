@@ -84,7 +84,7 @@ namespace QuateBex
             {
                 for (CharCode = 0; CharCode < Str.Length; CharCode++)
                 {
-                    if (Char.IsLetter(Str[CharCode]) == false)
+                    if ((Str[CharCode] < 'A' || Str[CharCode] > 'Z') && (Str[CharCode] < 'a' || Str[CharCode] > 'z'))
                     {
                         ErrorMsg = string.Format("Error:  {0} - Invalid characters in input", Name);
                         return false;
@@ -93,7 +93,7 @@ namespace QuateBex
 
                 // Input is uppercased so "ab" and "AB" give the same column, and 65 is the ASCII
                 // code of 'A'.
-                Ucstr = Str.ToUpper();
+                Ucstr = Str.ToUpperInvariant();
 
                 AsciiStr = Encoding.ASCII.GetBytes(Ucstr);
 

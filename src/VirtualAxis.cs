@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Globalization;
 #endregion
 
 namespace QuateBex {
@@ -70,8 +71,8 @@ namespace QuateBex {
 		public string GetExportAxisIDString() { return string.Format("{0} {1}",AxisParameterNameStrings[(int) AxisParameterNames.AxisID],AxisID); }
 		public void	ExportParameters(StreamWriter Stream) {
 			Stream.WriteLine(GetExportAxisIDString());
-			Stream.WriteLine(string.Format("{0},{1}",AxisParameterNameStrings[(int) AxisParameterNames.DatumPreset],DatumPreset));
-			Stream.WriteLine(string.Format("{0},{1}",AxisParameterNameStrings[(int) AxisParameterNames.ScalingFactor],ScalingFactor));
+			Stream.WriteLine(string.Format(CultureInfo.InvariantCulture,"{0},{1}",AxisParameterNameStrings[(int) AxisParameterNames.DatumPreset],DatumPreset));
+			Stream.WriteLine(string.Format(CultureInfo.InvariantCulture,"{0},{1}",AxisParameterNameStrings[(int) AxisParameterNames.ScalingFactor],ScalingFactor));
 			Stream.WriteLine(string.Format("{0},{1}",AxisParameterNameStrings[(int) AxisParameterNames.Direction],EncoderDirection));
 			Stream.WriteLine(string.Format("{0}",AxisParameterNameStrings[(int) AxisParameterNames.EndParameters]));
 		}
@@ -258,9 +259,9 @@ namespace QuateBex {
 				// AxisID matches a name but has no case here, so it is ignored. Conversion
 				// exceptions reach the caller.
 				switch(Name) {
-					case AxisParameterNames.DatumPreset:    DatumPreset			= Convert.ToDouble(Data);	break;
+					case AxisParameterNames.DatumPreset:    DatumPreset			= Convert.ToDouble(Data,CultureInfo.InvariantCulture);	break;
 					case AxisParameterNames.Direction:      EncoderDirection	= Convert.ToInt32(Data);	break;	
-					case AxisParameterNames.ScalingFactor:  ScalingFactor		= Convert.ToDouble(Data);	break;
+					case AxisParameterNames.ScalingFactor:  ScalingFactor		= Convert.ToDouble(Data,CultureInfo.InvariantCulture);	break;
 				}
 			}
 		}

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Xunit;
@@ -44,6 +45,15 @@ namespace QuateBex.Tests
         {
             MethodInfo AddChar = typeof(MeasurementInterfaceHardware).GetMethod("AddCharToInputString", BindingFlags.NonPublic | BindingFlags.Instance);
             foreach (char c in Characters) AddChar.Invoke(Device, new object[] { (int)c });
+        }
+
+        // Runs Work on a system whose culture writes a comma as the decimal separator
+        private static void InGermanCulture(Action Work)
+        {
+            CultureInfo Saved = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Work(); }
+            finally { CultureInfo.CurrentCulture = Saved; }
         }
 
         private static string Position(MeasurementInterfaceHardware Device, MeasurementInterfaceHardware.AxisNames Axis)
@@ -107,6 +117,20 @@ namespace QuateBex.Tests
             Receive(Device, "* -0099.50        00300.00\r# -0099.50        00300.00 \r");
             Assert.Empty(Events);
             Assert.Equal("12.50", Position(Device, MeasurementInterfaceHardware.AxisNames.XAxis));
+        }
+
+        [Fact]
+        public void DeviceReadingsKeepTheirDecimalPointInAnyCulture()
+        {
+            MeasurementInterfaceHardware ProRF = Hardware(MeasurementInterfaceHardware.MeasureHardwareType.ProRF);
+            MeasurementInterfaceHardware MUX = Hardware(MeasurementInterfaceHardware.MeasureHardwareType.ProMUX);
+            InGermanCulture(() =>
+            {
+                Receive(ProRF, "-12.5\tx\t1\r");
+                Receive(MUX, "* -0012.50        00100.00 \r");
+            });
+            Assert.Equal("12.50", Position(ProRF, MeasurementInterfaceHardware.AxisNames.XAxis));
+            Assert.Equal("12.50", Position(MUX, MeasurementInterfaceHardware.AxisNames.XAxis));
         }
 
         [Fact]
@@ -179,7 +203,8 @@ namespace QuateBex.Tests
 
             MemoryStream Buffer = new MemoryStream();
             StreamWriter Writer = new StreamWriter(Buffer);
-            Device.ExportAxisData(Writer);
+            // Exported and imported where the decimal separator is a comma
+            InGermanCulture(() => Device.ExportAxisData(Writer));
             Writer.Flush();
 
             Y.ScaleFactor = "2";
@@ -190,7 +215,7 @@ namespace QuateBex.Tests
             StreamReader Reader = new StreamReader(Buffer);
             Assert.Equal(Device.GetAxesStartString(), Reader.ReadLine());
             int LineNumber = 1;
-            Assert.True(Device.ImportAxisData(Reader, ref LineNumber));
+            InGermanCulture(() => Assert.True(Device.ImportAxisData(Reader, ref LineNumber)));
             Assert.Equal("0.25000", Y.ScaleFactor);
             Assert.Equal("38.10", Y.GetDatumPresetStr(MeasuringUnits.Millimeters, 2));
             Assert.Equal("0", Y.GetEncoderDirStr());
