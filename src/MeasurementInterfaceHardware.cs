@@ -249,7 +249,7 @@ namespace QuateBex
                                 // **************
                                 if (s[2] == "1")
                                 {
-                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                    Axes[(int)AxisNames.XAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                     WidthUpdate();
                                 }
                                 // NumberOfAxes decides which channels are accepted. With 2,
@@ -259,7 +259,7 @@ namespace QuateBex
                                 {
                                     if (s[2] == "2")
                                     {
-                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                        Axes[(int)AxisNames.YAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                         HeightUpdate();
                                     }
                                 }
@@ -272,12 +272,12 @@ namespace QuateBex
                                     {
                                         if (UseZAxis)
                                         {
-                                            Axes[(int)AxisNames.ZAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.ZAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             DepthUpdate();
                                         }
                                         else if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
@@ -288,7 +288,7 @@ namespace QuateBex
                                     {
                                         if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition((double)Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
@@ -320,7 +320,7 @@ namespace QuateBex
                                 // unchanged and no event is raised.
                                 if (WidthFloat == ".")
                                 {
-                                    Axes[(int)AxisNames.XAxis].SetRawPosition((double)Convert.ToDouble(WidthString, CultureInfo.InvariantCulture));
+                                    Axes[(int)AxisNames.XAxis].SetRawPosition(Convert.ToDouble(WidthString, CultureInfo.InvariantCulture));
                                     WidthUpdate();
                                 }
                                 if (SystemNumAxes >= 2)
@@ -330,7 +330,7 @@ namespace QuateBex
                                     string HeightFloat = HeightString.Substring(5, 1);
                                     if (HeightFloat == ".")
                                     {
-                                        Axes[(int)AxisNames.YAxis].SetRawPosition((double)Convert.ToDouble(HeightString, CultureInfo.InvariantCulture));
+                                        Axes[(int)AxisNames.YAxis].SetRawPosition(Convert.ToDouble(HeightString, CultureInfo.InvariantCulture));
                                         HeightUpdate();
                                     }
                                 }
@@ -360,10 +360,8 @@ namespace QuateBex
                             //              computer input mode.  However, it seems there are cases where this happens nonetheless.
                             // ************
                             string TestString;
-                            char[] TestByte;
                             TestString = ReceiveMsg.Substring(0, 1);
-                            TestByte = TestString.ToCharArray();
-                            if (TestString != " " && TestString != "-" && (!(Char.IsDigit(TestByte[0]))))
+                            if (TestString != " " && TestString != "-" && (!(Char.IsDigit(TestString[0]))))
                             {
                                 ConfigMessage(ReceiveMsg);
 
