@@ -27,7 +27,7 @@ namespace QuateBex
             {
                 byte[] ConvertedString;
                 string ColumnLetter;
-                int uics;
+                int FirstLetter;
 
                 if (Column == -1)
                 {
@@ -44,8 +44,8 @@ namespace QuateBex
                     ConvertedString = new byte[2];
                     // The first letter is Column/26 - 1 and the second is Column%26. For example,
                     // 27 gives 0 and 1, so "AB", and 701 gives 25 and 25, so "ZZ".
-                    uics = Convert.ToInt32((Column/26))-1;
-                    ConvertedString[0] = (byte) (uics + 65);
+                    FirstLetter = Column/26 - 1;
+                    ConvertedString[0] = (byte) (FirstLetter + 65);
                     ConvertedString[1] = (byte)((Column % 26) + 65);
                     ColumnLetter = Encoding.ASCII.GetString(ConvertedString);
 
@@ -62,7 +62,7 @@ namespace QuateBex
 
         public Boolean SetStringValue(string Str, string Name, out string ErrorMsg )
         {            
-            int CharCode;
+            int CharIndex;
             string Ucstr;
             byte[] AsciiStr;
 
@@ -82,9 +82,9 @@ namespace QuateBex
             }
             else
             {
-                for (CharCode = 0; CharCode < Str.Length; CharCode++)
+                for (CharIndex = 0; CharIndex < Str.Length; CharIndex++)
                 {
-                    if ((Str[CharCode] < 'A' || Str[CharCode] > 'Z') && (Str[CharCode] < 'a' || Str[CharCode] > 'z'))
+                    if ((Str[CharIndex] < 'A' || Str[CharIndex] > 'Z') && (Str[CharIndex] < 'a' || Str[CharIndex] > 'z'))
                     {
                         ErrorMsg = string.Format("Error:  {0} - Invalid characters in input", Name);
                         return false;
