@@ -366,12 +366,12 @@ namespace QuateBex
         {
             SingleOrderHeaderCellIDV1100 Start,Stop;
             TemplateCell Cell;
-            int CustomerName;
-            int CustomerCol;
-            int CustomerRow;
+            int NameLabelXPos;
+            int ColumnDataXPos;
+            int RowDataXPos;
             int ColumnTitleXPos;
             int RowTitleXPos;
-            SingleOrderHeaderCellIDV1100 Loop;
+            SingleOrderHeaderCellIDV1100 CellID;
 
             if (Customer == CustomersTypes.Billing)
             {
@@ -379,9 +379,9 @@ namespace QuateBex
                 // The range ends at BillEmail inclusive, so every billing cell must lie between
                 // BillCustomerName and BillEmail.
                 Stop = SingleOrderHeaderCellIDV1100.BillEmail;
-                CustomerName = BillNameLabelXPos;
-                CustomerCol = BillColumnDataTextBoxXPos;
-                CustomerRow = BillRowDataTextBoxXPos;
+                NameLabelXPos = BillNameLabelXPos;
+                ColumnDataXPos = BillColumnDataTextBoxXPos;
+                RowDataXPos = BillRowDataTextBoxXPos;
                 ColumnTitleXPos = BillColumnTitleXPos;
                 RowTitleXPos = BillRowTitleXPos;
             }
@@ -389,36 +389,36 @@ namespace QuateBex
             {
                 Start = SingleOrderHeaderCellIDV1100.ShipCustomerName;
                 Stop = SingleOrderHeaderCellIDV1100.ShipEmail;
-                CustomerName = ShipNameLabelXPos;
-                CustomerCol = ShipColumnDataTextBoxXPos;
-                CustomerRow = ShipRowDataTextBoxXPos;
+                NameLabelXPos = ShipNameLabelXPos;
+                ColumnDataXPos = ShipColumnDataTextBoxXPos;
+                RowDataXPos = ShipRowDataTextBoxXPos;
                 ColumnTitleXPos = ShipColumnTitleXPos ;
                 RowTitleXPos = ShipRowTitleXPos;
             }
 
 
-            for (Loop= Start; Loop <= Stop;Loop++)
+            for (CellID= Start; CellID <= Stop;CellID++)
             {
-                HeaderTemplate.GetHeaderCellTemplate(Loop, out Cell);
+                HeaderTemplate.GetHeaderCellTemplate(CellID, out Cell);
 
-                TemplateNames[(int)Loop].Text = Cell.FieldName;
-                TemplateColumnData[(int)Loop].Text = Cell.GetColumnString;
-                TemplateRowData[(int)Loop].Text = Cell.GetRowString;
+                TemplateNames[(int)CellID].Text = Cell.FieldName;
+                TemplateColumnData[(int)CellID].Text = Cell.GetColumnString;
+                TemplateRowData[(int)CellID].Text = Cell.GetRowString;
 
-                TemplateNames[(int)Loop].Location = new System.Drawing.Point(CustomerName, YPos);
-                TemplateNames[(int)Loop].AutoSize = true;
+                TemplateNames[(int)CellID].Location = new System.Drawing.Point(NameLabelXPos, YPos);
+                TemplateNames[(int)CellID].AutoSize = true;
 
-                TemplateColumnData[(int)Loop].Location = new System.Drawing.Point(CustomerCol, YPos);
-                TemplateColumnData[(int)Loop].Size = new System.Drawing.Size(TextBoxXSize, TextBoxYSize);
+                TemplateColumnData[(int)CellID].Location = new System.Drawing.Point(ColumnDataXPos, YPos);
+                TemplateColumnData[(int)CellID].Size = new System.Drawing.Size(TextBoxXSize, TextBoxYSize);
 
-                TemplateRowData[(int)Loop].Location = new System.Drawing.Point(CustomerRow, YPos);
-                TemplateRowData[(int)Loop].Size = new System.Drawing.Size(TextBoxXSize, TextBoxYSize);
+                TemplateRowData[(int)CellID].Location = new System.Drawing.Point(RowDataXPos, YPos);
+                TemplateRowData[(int)CellID].Size = new System.Drawing.Size(TextBoxXSize, TextBoxYSize);
 
                 YPos += RowIncrementYPos;
 
-                MainPanel.Controls.Add(TemplateNames[(int)Loop]);        
-                MainPanel.Controls.Add(TemplateColumnData[(int)Loop]); 
-                MainPanel.Controls.Add(TemplateRowData[(int)Loop]);
+                MainPanel.Controls.Add(TemplateNames[(int)CellID]);        
+                MainPanel.Controls.Add(TemplateColumnData[(int)CellID]); 
+                MainPanel.Controls.Add(TemplateRowData[(int)CellID]);
             }
 
             // Each call overwrites the ColumnTitle and RowTitle fields. The billing pair stays on
