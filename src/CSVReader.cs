@@ -54,12 +54,12 @@ namespace QuateBex
 
                             // Keeps only the text after the last backslash. With no backslash,
                             // LastIndexOf gives -1 and the whole name is kept.
-                            string TempFileName1 = CSVFileName.Substring(CSVFileName.LastIndexOf("\\") + 1);
+                            string FileName = CSVFileName.Substring(CSVFileName.LastIndexOf("\\") + 1);
 
                             // Drops the last four characters, so "A100.csv" becomes "A100". A name
                             // shorter than four characters throws here, and the catch below
                             // reports that as FileOpenError.
-                            BaseFileName = TempFileName1.Substring(0, TempFileName1.Length - 4);
+                            BaseFileName = FileName.Substring(0, FileName.Length - 4);
                             // The stream is left open for the override, which is expected to close
                             // it through CloseCSVFile.
                             return ProcessCSVFile(ref PParams, ref ErrorLog, ref OrdersList, TemplateIndex);
