@@ -242,14 +242,14 @@ namespace QuateBex
                                 // the Y axis to -12.5 and raises HeightUpdate. A line without a
                                 // field 2, or with a field 0 that does not parse, is dropped by
                                 // the catch below. Any axis already set from that line stays set.
-                                string[] s = ReceiveMsg.Split(Separator);
+                                string[] Fields = ReceiveMsg.Split(Separator);
 
                                 // *************
                                 // Assign the data to the correct "axis", and trigger an update
                                 // **************
-                                if (s[2] == "1")
+                                if (Fields[2] == "1")
                                 {
-                                    Axes[(int)AxisNames.XAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                    Axes[(int)AxisNames.XAxis].SetRawPosition(Convert.ToDouble(Fields[0], CultureInfo.InvariantCulture));
                                     WidthUpdate();
                                 }
                                 // NumberOfAxes decides which channels are accepted. With 2,
@@ -257,9 +257,9 @@ namespace QuateBex
                                 // outside 2 to 4 keeps channel 1 only.
                                 if (SystemNumAxes == 2 || SystemNumAxes == 3 || SystemNumAxes == 4)
                                 {
-                                    if (s[2] == "2")
+                                    if (Fields[2] == "2")
                                     {
-                                        Axes[(int)AxisNames.YAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                        Axes[(int)AxisNames.YAxis].SetRawPosition(Convert.ToDouble(Fields[0], CultureInfo.InvariantCulture));
                                         HeightUpdate();
                                     }
                                 }
@@ -268,27 +268,27 @@ namespace QuateBex
                                     // Channel 3 feeds the Z axis when UseZAxis is set, and the
                                     // angle axis only when it is not. With both flags clear the
                                     // value is discarded. Channel 4 can only feed the angle axis.
-                                    if (s[2] == "3")
+                                    if (Fields[2] == "3")
                                     {
                                         if (UseZAxis)
                                         {
-                                            Axes[(int)AxisNames.ZAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.ZAxis].SetRawPosition(Convert.ToDouble(Fields[0], CultureInfo.InvariantCulture));
                                             DepthUpdate();
                                         }
                                         else if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(Fields[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
                                 }
                                 if (SystemNumAxes == 4)
                                 {
-                                    if (s[2] == "4")
+                                    if (Fields[2] == "4")
                                     {
                                         if (UseAngleAxis)
                                         {
-                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(s[0], CultureInfo.InvariantCulture));
+                                            Axes[(int)AxisNames.AngleAxis].SetRawPosition(Convert.ToDouble(Fields[0], CultureInfo.InvariantCulture));
                                             AngleUpdate();
                                         }
                                     }
